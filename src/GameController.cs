@@ -40,7 +40,7 @@ public class GameController : MonoBehaviour
 
     public float GameTimer = 60;
     /// <summary>
-    /// The countdown shows the floor of Timer while it is above 1. Starting from 4 gives 3, 2, 1,
+    /// The countdown shows the floor of Timer, never below 1, so starting from 4 gives 3, 2, 1,
     /// then "GO!".
     /// </summary>
     private float Timer = 4;
@@ -140,7 +140,7 @@ public class GameController : MonoBehaviour
                         {
                             Timer -= Time.deltaTime;
 
-                            int intTimer = (int)Math.Floor(Timer);
+                            int intTimer = (int)Math.Max(Math.Floor(Timer), 1);
                             CountdownTimerText.text = (intTimer).ToString();
                         }
                         else
