@@ -92,12 +92,14 @@ public abstract class Match : IDisposable
 		return Host.Objects.Last(o => o.name == resource);
 	}
 
-	/// <summary>The player rides onto a new powerup of this type and takes it.</summary>
+	/// <summary>The player rides onto a new powerup of this type, takes it and rides back.</summary>
 	protected static Powerup Take(string player, CompDevPowerup type)
 	{
+		Vector2 start = Find(player).transform.position;
 		Powerup powerup = Spawn(type + "Powerup").GetComponent<Powerup>();
 		Place(player, powerup.transform.position);
 		Frames(1);
+		Place(player, start);
 		return powerup;
 	}
 }
