@@ -21,10 +21,7 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj)
 		{
-			if (obj is Component c)
-				c.gameObject.components.Remove(c);
-			else
-				Host.destroying.Add((GameObject)obj);
+			Host.destroying.Add((GameObject)obj);
 		}
 	}
 

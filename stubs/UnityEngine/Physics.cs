@@ -96,7 +96,6 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-		public Vector2 point;
 		public float distance;
 	}
 
@@ -130,7 +129,6 @@ namespace UnityEngine
 				.Where(c => useTriggers || !c.isTrigger)
 				.Select(c => new RaycastHit2D { collider = c, distance = d == Vector2.zero ? (c.Nearest(origin) == origin ? 0 : -1) : c.Ray(origin, d) })
 				.Where(h => h.distance >= 0)
-				.Select(h => new RaycastHit2D { collider = h.collider, distance = h.distance, point = origin + d * h.distance })
 				.OrderBy(h => h.distance);
 		}
 
