@@ -128,9 +128,7 @@ public class JobTests : Match
 	public void PlayerCarriesAPackageToItsTargetForTheReward()
 	{
 		Go();
-		Package package = Spawn("Package").GetComponent<Package>();
-		Place("Player1", package.transform.position);
-		Frames(1);
+		Package package = Carry("Player1");
 		Assert.Same(Find("Player1"), package.Carrier);
 		Assert.Equal(package.Target, (Vector2)Find("PackageTarget").transform.position);
 
@@ -170,9 +168,7 @@ public class JobTests : Match
 	public void FasterEmptyHandedPlayerStealsThePackageAndItsGuideLine()
 	{
 		Go();
-		Package package = Spawn("Package").GetComponent<Package>();
-		Place("Player1", package.transform.position);
-		Frames(1);
+		Package package = Carry("Player1");
 		Place("Player2", package.transform.position + new Vector3(34, 0, 0));
 		Frames(5, Axis("Horizontal_2", -1), KeyCode.Return);
 

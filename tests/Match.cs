@@ -92,6 +92,15 @@ public abstract class Match : IDisposable
 		return Host.Objects.Last(o => o.name == resource);
 	}
 
+	/// <summary>The player rides onto a new package and carries it.</summary>
+	protected static Package Carry(string player)
+	{
+		Package package = Spawn("Package").GetComponent<Package>();
+		Place(player, package.transform.position);
+		Frames(1);
+		return package;
+	}
+
 	/// <summary>The player rides onto a new powerup of this type, takes it and rides back.</summary>
 	protected static Powerup Take(string player, CompDevPowerup type)
 	{

@@ -8,9 +8,7 @@ public class RuleTests : Match
 	public void NoStealAtEqualSpeed()
 	{
 		Go();
-		Package package = Spawn("Package").GetComponent<Package>();
-		Place("Player1", package.transform.position);
-		Frames(1);
+		Package package = Carry("Player1");
 		Place("Player2", package.transform.position + new Vector3(20, 0, 0));
 		Frames(2);
 		Assert.Same(Find("Player1"), package.Carrier);
@@ -20,10 +18,8 @@ public class RuleTests : Match
 	public void SecondPackageIsNotPickedUpWhileOneIsHeld()
 	{
 		Go();
-		Package first = Spawn("Package").GetComponent<Package>();
 		Package second = Spawn("Package").GetComponent<Package>();
-		Place("Player1", first.transform.position);
-		Frames(1);
+		Package first = Carry("Player1");
 		Place("Player1", second.transform.position);
 		Frames(1);
 		Assert.Null(second.Carrier);
