@@ -95,9 +95,8 @@ public class GameController : MonoBehaviour
                 // Fade to black
                 if (c.a < 1.0f)
                 {
-                    Color a = FadeToBlackImage.color;
-                    a.a = a.a + FadeRate;
-                    FadeToBlackImage.color = a;
+                    c.a = c.a + FadeRate;
+                    FadeToBlackImage.color = c;
                 }
                 // Finally show win text, wait and restart
                 else
@@ -141,7 +140,7 @@ public class GameController : MonoBehaviour
                             Timer -= Time.deltaTime;
 
                             int intTimer = (int)Math.Max(Math.Floor(Timer), 1);
-                            CountdownTimerText.text = (intTimer).ToString();
+                            CountdownTimerText.text = intTimer.ToString();
                         }
                         else
                         {
@@ -219,22 +218,19 @@ public class GameController : MonoBehaviour
     /// </summary>
     static public Vector2 GetValidSpawnPoint()
     {
-        bool ValidSpawn = true;
+        bool SpotTaken = true;
 
         Vector2 RetVal = Vector2.zero;
 
-        while (ValidSpawn)
+        while (SpotTaken)
         {
             // Make sure it's spawning on a totally empty spot
             int RandomIndex = UnityEngine.Random.Range(0, GameController.EmptySpots.Count);
 
-            Vector2 position = GameController.EmptySpots[RandomIndex];
-
-            RetVal.x = position.x;
-            RetVal.y = position.y;
+            RetVal = GameController.EmptySpots[RandomIndex];
 
             // A raycast with a zero direction acts as a point test at RetVal.
-            ValidSpawn = (Physics2D.Raycast(RetVal, Vector2.zero).collider != null);
+            SpotTaken = (Physics2D.Raycast(RetVal, Vector2.zero).collider != null);
         }
 
         return RetVal;
@@ -251,11 +247,10 @@ public class GameController : MonoBehaviour
         #region Get ObstacleBounds
         float obstacleSize;
 
-        Bounds ObstakcleSpriteBounds = ObstaclePrefab.GetComponent<SpriteRenderer>().bounds;
+        Bounds ObstacleSpriteBounds = ObstaclePrefab.GetComponent<SpriteRenderer>().bounds;
         {
-            Vector3 bSize = ObstakcleSpriteBounds.size;
             // Only the width is used, so cells are assumed square.
-            obstacleSize = bSize.x;
+            obstacleSize = ObstacleSpriteBounds.size.x;
         }
         #endregion
 
@@ -270,26 +265,23 @@ public class GameController : MonoBehaviour
         #endregion
 
         // Move pivot pack so it's at the 0,0 position
-        float offsetX = -(gridWidth / 2);
-        float offsetY = -(gridDepth / 2);
+        float startX = -(gridWidth / 2);
+        float startY = -(gridDepth / 2);
 
         // Shifts from the grid corner to the centre of the first cell.
-        offsetX += obstacleSize / 2;
-        offsetY += obstacleSize / 2;
+        startX += obstacleSize / 2;
+        startY += obstacleSize / 2;
 
         for (float OffsetX = 0; OffsetX < gridWidth; OffsetX += obstacleSize)
         {
             for (float OffsetY = 0; OffsetY < gridDepth; OffsetY += obstacleSize)
             {
-                float X = offsetX + OffsetX;
-                float Y = offsetY + OffsetY;
-
-                Vector2 CheckPos = new Vector2(X, Y);
+                Vector2 CheckPos = new Vector2(startX + OffsetX, startY + OffsetY);
 
                 // Cast a Ray for an Empty Spot
                 if (Physics2D.Raycast(CheckPos, Vector2.zero).collider == null)
                 {
-                    EmptySpots.Add(new Vector2(X, Y));
+                    EmptySpots.Add(CheckPos);
                 }
             }
         }
