@@ -32,14 +32,12 @@ public class PackageCarrier : MonoBehaviour
 			PackageCarrier carrier = other.gameObject.GetComponent<PackageCarrier> ();
 			if (carrier != null && carrier.HoldingPackage ())
 			{
-				// otherVelocity is this carrier's own velocity and thisVelocity is the holder's,
-				// so the faster body takes the package. At equal speeds the package stays where it
-				// is.
-				Vector2 otherVelocity = GetComponent<Rigidbody2D> ().velocity;
-				Vector2 thisVelocity = carrier.GetComponent<Rigidbody2D> ().velocity;
+				// The faster body takes the package. At equal speeds the package stays where it is.
+				Vector2 thisVelocity = GetComponent<Rigidbody2D> ().velocity;
+				Vector2 holderVelocity = carrier.GetComponent<Rigidbody2D> ().velocity;
 
 				// if we're faster than them, steal it!
-				if (otherVelocity.magnitude > thisVelocity.magnitude) {
+				if (thisVelocity.magnitude > holderVelocity.magnitude) {
 					// ReleasePackage clears the victim's state, and HoldPackage then reparents the
 					// package here.
 					Package p = carrier.ReleasePackage ();
