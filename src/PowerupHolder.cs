@@ -145,8 +145,7 @@ public class PowerupHolder : MonoBehaviour
 	private void FireFreezeBeam() {
 		SpriteRenderer sr = transform.Find ("Sprite").GetComponent<SpriteRenderer> ();
 
-		float distance;
-		distance = sr.bounds.size.x;
+		float distance = sr.bounds.size.x;
 
 		// The perpendicular lies in the sprite plane at right angles to its facing. The three rays
 		// therefore start across the sprite's width, half a width either side of centre.
@@ -200,17 +199,17 @@ public class PowerupHolder : MonoBehaviour
 						hit = rayHit;
 					}
 
-					PlayerMovement freezeDude = rayHit.collider.GetComponent<PlayerMovement>();
-					if (freezeDude != null && freezeDude != myMover) {
-						freezeDude.Freeze (this.FreezeDuration);
+					PlayerMovement hitPlayer = rayHit.collider.GetComponent<PlayerMovement>();
+					if (hitPlayer != null && hitPlayer != myMover) {
+						hitPlayer.Freeze (this.FreezeDuration);
 					}
 				}
 			}
 		}
 
 
-		GameObject bone = Instantiate (FreezeBeamPrefab, transform.position, Quaternion.identity);
-		LineRenderer line = bone.GetComponent<LineRenderer>();
+		GameObject beam = Instantiate (FreezeBeamPrefab, transform.position, Quaternion.identity);
+		LineRenderer line = beam.GetComponent<LineRenderer>();
 		line.SetPosition (0, transform.position);
 
 		if (hit.collider != null) {
@@ -231,9 +230,9 @@ public class PowerupHolder : MonoBehaviour
 			line.SetPosition (1, endPosition);
 		}
 
-		GameObject aWhistlingPopFromInside = Instantiate (FreezeBeamExplosionPrefab, line.GetPosition (1), Quaternion.identity);
-		ParticleSystem bam = aWhistlingPopFromInside.GetComponent<ParticleSystem>();
-		bam.startColor = Color.blue;
+		GameObject beamExplosion = Instantiate (FreezeBeamExplosionPrefab, line.GetPosition (1), Quaternion.identity);
+		ParticleSystem explosionParticles = beamExplosion.GetComponent<ParticleSystem>();
+		explosionParticles.startColor = Color.blue;
 
 		if(!FreezeSound.isPlaying)
 			FreezeSound.Play ();
