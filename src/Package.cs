@@ -21,7 +21,7 @@ public class Package : MonoBehaviour
         ScoreReward = (int)Vector2.Distance(new Vector2(transform.position.x, transform.position.y), Target);
         // p is that distance over the larger grid side, e.g. 10 on a 20 wide grid gives 0.5, size
         // 1.875, lifetime 4.
-        float p = (float)ScoreReward / Mathf.Max(GameController.GridBounds.size.x, GameController.GridBounds.size.y);
+        float p = ScoreReward / Mathf.Max(GameController.GridBounds.size.x, GameController.GridBounds.size.y);
         Particles.startColor = Color.yellow;
         Particles.startSize = 0.75f + 2.25f * p;
         Particles.startLifetime = 2.0f + 4.0f * p;

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class Spawner : MonoBehaviour
 {
-	public Spawner ()
-	{
-	}
-
 	public void Spawn(Object spawnObject)
 	{
 		// Spawns requested before the game starts are dropped, not queued.
@@ -15,8 +11,8 @@ public class Spawner : MonoBehaviour
 		}
 
 		Vector2 spawnPoint = GameController.GetValidSpawnPoint ();
-		var newPackage = (GameObject)Instantiate (spawnObject, spawnPoint, Quaternion.identity);
-		Package p = newPackage.GetComponent<Package> ();
+		var newObject = (GameObject)Instantiate (spawnObject, spawnPoint, Quaternion.identity);
+		Package p = newObject.GetComponent<Package> ();
 		// Only packages get a target computed, right after they are placed.
 		if (p != null) {
 			p.CalculateTarget ();
